@@ -61,11 +61,11 @@ namespace DailyRssDownload.Lib
 			if(BackgroundWorker != null)
 			{
 				int pctComplete = e.ProgressPercentage;
-				// The weight is the share of feeds reached so far, counting the current one. For
-				// example, feed 2 of 4 at 50% reports 0.5 × 50 = 25, and the last feed at 100%
-				// reports 100.
-				decimal pctWeight = (Decimal)_intCurrentFeed / (Decimal)_intTotalFeeds;
-				int weightedPct = (int)(pctWeight * pctComplete);
+				// Each feed weighs an equal share, and the feeds before the current one count in full.
+				// For example, feed 2 of 4 at 50% reports (100 + 50) / 4 = 37, and the last feed at
+				// 100% reports 100.
+				decimal pctDone = (Decimal)(_intCurrentFeed - 1) * 100 + pctComplete;
+				int weightedPct = (int)(pctDone / (Decimal)_intTotalFeeds);
 				ReportProgress(weightedPct, e.UserState);
 			}
 		}

@@ -100,7 +100,7 @@ namespace DailyRssDownload.Tests
             objNewspaper.DownloadNow();
 
             Assert.Equal(new[] { "0 Loading World", "0 Reading First story", "25 Reading Second story", "50 Downloaded World",
-                "0 Loading Science", "0 Reading Third story", "100 Downloaded Science", "99 Writing Files", "100 Done" }, lstReports);
+                "50 Loading Science", "50 Reading Third story", "100 Downloaded Science", "99 Writing Files", "100 Done" }, lstReports);
         }
 
         [Fact]
