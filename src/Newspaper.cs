@@ -64,8 +64,8 @@ namespace DailyRssDownload.Lib
 				// Each feed weighs an equal share, and the feeds before the current one count in full.
 				// For example, feed 2 of 4 at 50% reports (100 + 50) / 4 = 37, and the last feed at
 				// 100% reports 100.
-				decimal pctDone = (Decimal)(_intCurrentFeed - 1) * 100 + pctComplete;
-				int weightedPct = (int)(pctDone / (Decimal)_intTotalFeeds);
+				decimal pctDone = (_intCurrentFeed - 1) * 100 + pctComplete;
+				int weightedPct = (int)(pctDone / _intTotalFeeds);
 				ReportProgress(weightedPct, e.UserState);
 			}
 		}
@@ -122,11 +122,9 @@ namespace DailyRssDownload.Lib
 			string strBaseDownloadLocation = Settings.DownloadLocation;
 			string strDownloadLocation = GetDownloadLocation(Settings.DownloadLocation);
 
-			DateTime? dtmLastDownloadDate = null;
 			foreach(Feed objFeed in Settings.Feeds)
 			{
 				objFeed.ProgressChanged += ReportFeedProgress;
-				dtmLastDownloadDate = objFeed.LastDownloaded; 
 				objFeed.DownloadRecentEntries(strDownloadLocation, Settings.OnlyDownloadNewContent);
 				_intCurrentFeed++;
 			}
