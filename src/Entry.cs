@@ -52,15 +52,15 @@ namespace DailyRssDownload.Lib
             XDocumentType xDocType = new XDocumentType("html", "-//W3C//DTD HTML 4.0 Transitional//EN",
                                                        "http://www.w3.org/TR/html4/loose.dtd", null);
 
-            var xBody = new XElement(xHtmlNs + "html");
+            var xHtml = new XElement(xHtmlNs + "html");
             var xHead = new XElement("head");
             xHead.Add(new XElement("link", new XAttribute("type", "text/css"), new XAttribute("rel", "Stylesheet"), new XAttribute("href", "../ContentStyle.css")));
             xHead.Add(new XElement("link", new XAttribute("rel", "prev"), new XAttribute("href", strPreviousUrl)));
             if (strNextUrl != null)
                 xHead.Add(new XElement("link", new XAttribute("rel", "next"), new XAttribute("href", strNextUrl)));
             xHead.Add(new XElement("title", this.Title));
-            xBody.Add(xHead);
-            xBody.Add(new XElement("body",
+            xHtml.Add(xHead);
+            xHtml.Add(new XElement("body",
                                    new XElement("div",
                                        new XAttribute("class", "NewsHeader"),
                                        new XElement("span", new XAttribute("class", "DailyRss_Feed"), this.Feed.Title),
@@ -68,7 +68,7 @@ namespace DailyRssDownload.Lib
                                        new XElement("span", new XAttribute("class", "DailyRss_Date"), string.Format("{0:dddd, MMMM d, yyyy HH:mm}", this.Published))),
                                    new XElement("div", new XAttribute("class", "DailyRss_Content"), new XComment(this.Content ?? "")),
                                    new XElement("a", new XAttribute("class", "DailyRss_Link"), new XAttribute("href", this.Url), "Original article")));
-            var xDoc = new XDocument(new XDeclaration("1.0", "utf-8", "no"), xDocType, xBody);
+            var xDoc = new XDocument(new XDeclaration("1.0", "utf-8", "no"), xDocType, xHtml);
             string output = xDoc.ToString(SaveOptions.DisableFormatting);
             output = output.Replace("<!--", "");
             output = output.Replace("-->", "");

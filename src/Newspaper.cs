@@ -169,7 +169,7 @@ namespace DailyRssDownload.Lib
 			// Numbering starts at 2 because index.html is page 0001; "{0:0000}" pads to four
 			// digits, e.g. 0002. The counter advances each time the query is enumerated.
 			int i = 2;
-			IEnumerable<XElement> lstRecentlyDowloaded = lstEntriesWithContent.Select(page => new XElement("page", new XAttribute("number", string.Format("{0:0000}",i++)), new XAttribute("url", page.OsSafeTitle + ".html")));
+			IEnumerable<XElement> lstEntryPages = lstEntriesWithContent.Select(page => new XElement("page", new XAttribute("number", string.Format("{0:0000}",i++)), new XAttribute("url", page.OsSafeTitle + ".html")));
 			var xDoc = new XDocument(new XDeclaration("1.0", "utf-8", "no"),
 			                                new XElement("package", 
 			                                             	new XElement("metadata", 
@@ -193,7 +193,7 @@ namespace DailyRssDownload.Lib
 								                    			       		new XElement("page",
 								                    			       			    new XAttribute("number", "0001"),
 								                    			       			    new XAttribute("url", "index.html")),
-								                    			       			    lstRecentlyDowloaded))
+								                    			       			    lstEntryPages))
 			                               ));
 			xDoc.Save(Path.Combine(strDownloadLocation, "manifest.xml"));
 		}
@@ -202,12 +202,12 @@ namespace DailyRssDownload.Lib
 		{
 			// Workaround to produce xhtml files.  Need to use raw text to efficiently write 
 			// XHtml doctype element.
-			var lstFeedsWithContent = Settings.Feeds.OrderBy(feed => feed.DisplayOrder).Select(feed => feed.RenderAsXhtml());
+			var lstRenderedFeeds = Settings.Feeds.OrderBy(feed => feed.DisplayOrder).Select(feed => feed.RenderAsXhtml());
 			XNamespace xHtmlNs = "http://www.w3.org/1999/xhtml";
 			XDocumentType xDocType = new XDocumentType("html", "-//W3C//DTD HTML 4.0 Transitional//EN",
 			                                           "http://www.w3.org/TR/html4/loose.dtd", null);
 
-			var xBody = new XElement(xHtmlNs + "html");
+			var xHtml = new XElement(xHtmlNs + "html");
 			var xHead = new XElement("head");
 			xHead.Add(new XElement("link", new XAttribute("type", "text/css"), new XAttribute("rel", "Stylesheet"), new XAttribute("href", "../IndexStyle.css")));
 			// With no entries there is no next page, so the link is left out.
@@ -215,14 +215,14 @@ namespace DailyRssDownload.Lib
 				xHead.Add(new XElement("link", new XAttribute("rel", "next"), new XAttribute("href", strSecondUrl)));
 			xHead.Add(new XElement("title", "My Daily News"));
 			xHead.Add(new XElement("meta", new XAttribute("name", "keywords"), new XAttribute("type", "overview")));
-			xBody.Add(xHead);
-			xBody.Add(new XElement("body", 
+			xHtml.Add(xHead);
+			xHtml.Add(new XElement("body", 
 			                       new XElement("div", 
 			                       	new XAttribute("class", "NewsHeader"), 
 			                       	new XElement("h1", NewsTitle),
 			                       	new XElement("span", new XAttribute("class", "DailyRss_Date"), NewsDateDesc)),
-			                       lstFeedsWithContent));
-			var xDoc = new XDocument(new XDeclaration("1.0", "utf-8", "no"), xDocType, xBody);
+			                       lstRenderedFeeds));
+			var xDoc = new XDocument(new XDeclaration("1.0", "utf-8", "no"), xDocType, xHtml);
 			string output = xDoc.ToString(SaveOptions.DisableFormatting);
 			// Removing the markers makes any text held in XML comments appear as literal markup.
 			// This applies to every comment in the document.
